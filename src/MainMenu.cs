@@ -64,6 +64,19 @@ public class MainMenu : MonoBehaviour {
 	}
 	void buttonFunctions(RaycastHit mhit)
 	{
+		GameObject button = mhit.collider.gameObject;
+		if (button == playButton)
+			playbutton ();
+		else if (button == moreappsButton)
+			moreapp ();
+		else if (button == feedbackButton)
+			SendFeedbackMail ();
+		else if (button == facebook)
+			facebookbutton ();
+		else if (button == exitDialogYesButton)
+			dialogyesbutton ();
+		else if (button == exitDialogNoButton)
+			dialognobutton ();
 	}
 	
 	public void SendFeedbackMail(){
