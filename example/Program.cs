@@ -52,7 +52,7 @@ class Program
 		Show("the player taps Play");
 		Tap(110, 310);
 
-		Show("Level scene");
+		Show("Level scene, reached from \"" + Application.loadedLevelName + "\", whose scripts are not here");
 		GameObject skipDialog = new GameObject("SkipDialog");
 		skipDialog.SetActive(false);
 		SkipLevelController skip = new GameObject("SkipLevel").AddComponent<SkipLevelController>(s => s.skipLevelDialog = skipDialog);
