@@ -71,7 +71,7 @@ class Program
 		Input.mousePosition = new Vector3(200, 120, 0);
 		Input.SetMouseButton(0, true);
 		Engine.Frame(Step);
-		Show("magnifier held at (200, 120): its rect is at (" + magnifyCam.rect.x + ", " + magnifyCam.rect.y + ")");
+		Show("magnifier held at (200, 120): its viewport rect is at (" + magnifyCam.rect.x + ", " + magnifyCam.rect.y + ")");
 		Input.SetMouseButton(0, false);
 		Engine.Frame(Step);
 		Show("a joint's animation event");

@@ -219,6 +219,9 @@ public class MoreGamesForEnd : MonoBehaviour
 		Texture2D texture = new Texture2D (1, 1);
 		WWW www = new WWW( url );
 		yield return www;
+		// A failed download shows no icon.
+		if(!string.IsNullOrEmpty(www.error))
+			yield break;
 		// Resizes the 1x1 texture to the downloaded image, so the sprite rect covers the whole
 		// image.
 		www.LoadImageIntoTexture (texture);

@@ -19,6 +19,7 @@ public class MoreGamesForMenu : MonoBehaviour
 	/// 0, so the first icon is slot 1.
 	/// </summary>
 	static int currentIcon = 0;
+	int shownIcon; // the slot this panel chose last
 	Image render;
 	bool same = false;
 	WWW www;
@@ -73,6 +74,7 @@ public class MoreGamesForMenu : MonoBehaviour
 		}else {
 			currentIcon = 1;
 		}
+		shownIcon = currentIcon;
 		// A slot that points to this game's own page shows slot 7 instead.
 		if(PlayerPrefs.GetString("Game"+currentIcon+"Url") == myRatingUrl)
 		{
@@ -212,9 +214,9 @@ public class MoreGamesForMenu : MonoBehaviour
 	public void ImageClicked() // open link on image click
 	{
 		Debug.Log ("Image Clicked");
-		// Opens the slot ChangeIcon chose last, so the link matches the icon.
+		// Opens the slot this panel's ChangeIcon chose last, so the link matches its icon.
 		if(!same)
-			Application.OpenURL(PlayerPrefs.GetString("Game"+currentIcon+"Url"));
+			Application.OpenURL(PlayerPrefs.GetString("Game"+shownIcon+"Url"));
 		else
 			Application.OpenURL(PlayerPrefs.GetString("Game7Url"));
 	}
@@ -224,9 +226,18 @@ public class MoreGamesForMenu : MonoBehaviour
 		Texture2D texture = new Texture2D (1, 1);
 		WWW www = new WWW( url );
 		yield return www;
+		// A failed download leaves the icon shown before.
+		if(!string.IsNullOrEmpty(www.error))
+			yield break;
 		// Resizes the 1x1 texture to the downloaded image before the sprite is built.
 		www.LoadImageIntoTexture (texture);
 		Sprite image = Sprite.Create(texture,new Rect(0,0,texture.width,texture.height),new Vector2(0.5f,0.5f));
+		// Textures made at run time are not collected, so the icon it replaces is freed.
+		if(render.overrideSprite != null)
+		{
+			Destroy(render.overrideSprite.texture);
+			Destroy(render.overrideSprite);
+		}
 		render.overrideSprite = image;
 		
 	}

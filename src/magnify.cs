@@ -14,7 +14,7 @@ public class magnify : MonoBehaviour {
 			posx = Input.mousePosition.x;
 			posy = Input.mousePosition.y;
 
-			rctWindow = new Rect (posx, Screen.height - posy, 1f, 1f);
+			rctWindow = new Rect (posx / Screen.width, posy / Screen.height, 1f, 1f);
 			MagnifyCam.rect = rctWindow;
 	
 		}

@@ -11,8 +11,8 @@ public class timeee : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Cast truncates toward zero: 19.7 shows 19, and -0.5 still shows 0.
-		txt.text = "" + (int)mytime; //timer
+		// Cast truncates toward zero: 19.7 shows 19; a time below zero shows 0.
+		txt.text = "" + (int)Mathf.Max (mytime, 0f); //timer
 		mytime -= Time.deltaTime; //- 1 each sec
 	}
 }

@@ -27,6 +27,11 @@ namespace UnityEngine
 		{
 			return GameObject.Active<T>().FirstOrDefault();
 		}
+
+		// Called on textures and sprites made at run time: nothing native is held here, so there is nothing to free.
+		public static void Destroy(Object obj)
+		{
+		}
 	}
 
 	public class GameObject : Object
@@ -262,6 +267,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
+		public static int width = 800;
 		public static int height = 480;
 		public static int sleepTimeout;
 	}
@@ -269,6 +275,14 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
+	}
+
+	public static class Mathf
+	{
+		public static float Max(float a, float b)
+		{
+			return Math.Max(a, b);
+		}
 	}
 
 	public static class Debug

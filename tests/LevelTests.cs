@@ -56,11 +56,11 @@ public class LevelTests : SceneTest
 		Frames(1);
 		Input.mousePosition = new Vector3(250, 140, 0);
 		Frames(1);
-		Assert.Equal(new Rect(250, Screen.height - 140, 1, 1), magnifyCam.rect);
+		Assert.Equal(new Rect(250f / Screen.width, 140f / Screen.height, 1, 1), magnifyCam.rect);
 		Input.SetMouseButton(0, false);
 		Input.mousePosition = new Vector3(10, 10, 0);
 		Frames(1);
-		Assert.Equal(new Rect(250, Screen.height - 140, 1, 1), magnifyCam.rect);
+		Assert.Equal(new Rect(250f / Screen.width, 140f / Screen.height, 1, 1), magnifyCam.rect);
 	}
 
 	[Fact]

@@ -132,16 +132,17 @@ public class MoreGamesTests : SceneTest
 	}
 
 	[Fact]
-	public void AFetchErrorKeepsTheValuesStoredBefore()
+	public void AFetchErrorKeepsTheValuesStoredBeforeAndShowsNoIcon()
 	{
 		PlayerPrefs.SetString("Game1Url", "https://store.example/earlier");
 		PlayerPrefs.SetString("CanRate", "1");
-		MenuPanel();
+		GameObject menu = MenuPanel();
 		EndPanel(1);
 		new GameObject("Rating").AddComponent<Rating>();
 		Frames(2);
 		Assert.Equal("https://store.example/earlier", PlayerPrefs.GetString("Game1Url"));
 		Assert.Equal("1", PlayerPrefs.GetString("CanRate"));
+		Assert.Null(menu.GetComponent<Image>().overrideSprite);
 	}
 
 	[Fact]
