@@ -12,10 +12,10 @@ public class Rating : MonoBehaviour {
 
 	void Start() 
 	{
-		StartCoroutine (startRatting (serverUrl));
+		StartCoroutine (startRating (serverUrl));
 	}
 
-	IEnumerator startRatting(string url)
+	IEnumerator startRating(string url)
 	{
 		www = new WWW (url);
 		yield return www;
@@ -30,54 +30,52 @@ public class Rating : MonoBehaviour {
 	{
 		List<string> keysList = new List<string>();
 		List<string> valuesList = new List<string>();
-		Dictionary<string, string> returnsDictionary =  new Dictionary<string, string>();
-		string tempstring = string.Empty;
-		string catchString = string.Empty;
-		string[] tempvalue = xmlFile.Split(new string[] { "<key>", "<string>","<integer>"}, StringSplitOptions.None);
-		foreach (string s in tempvalue) {
+		Dictionary<string, string> dictionary =  new Dictionary<string, string>();
+		string key = string.Empty;
+		string value = string.Empty;
+		string[] keyValuesFromXml = xmlFile.Split(new string[] { "<key>", "<string>","<integer>"}, StringSplitOptions.None);
+		foreach (string s in keyValuesFromXml) {
 			if (s.Contains("</key>")) {
-				tempstring = s.Replace("</key>", string.Empty);
-				tempstring = tempstring.Trim();
-				keysList.Add (tempstring);
+				key = s.Replace("</key>", string.Empty);
+				key = key.Trim();
+				keysList.Add (key);
 			} 
 			if (s.Contains("</string>")) {
 				if (s.Contains("</dict>")) {
-					int indexOfString = s.IndexOf("</");
-					string newString = s;
-					if (indexOfString > 0) {
-						newString = newString.Substring(0,indexOfString);
-						newString = newString.Trim();
-						valuesList.Add (newString);
+					int index = s.IndexOf("</");
+					if (index > 0) {
+						value = s.Substring(0,index);
+						value = value.Trim ();
+						valuesList.Add (value);
 					}
 				}
 				else {
-					catchString = s.Replace ("</string>", string.Empty);
-					catchString = catchString.Trim ();
-					valuesList.Add (catchString);
+					value = s.Replace ("</string>", string.Empty);
+					value = value.Trim ();
+					valuesList.Add (value);
 				}
 			} 
 			else if(s.Contains ("</integer>"))
 			{
 				if (s.Contains("</dict>")) {
-					int indexOfString = s.IndexOf("</");
-					string newString = s;
-					if (indexOfString > 0) {
-						newString = newString.Substring(0,indexOfString);
-						newString = newString.Trim();
-						valuesList.Add (newString);
+					int index = s.IndexOf("</");
+					if (index > 0) {
+						value = s.Substring(0,index);
+						value = value.Trim ();
+						valuesList.Add (value);
 					}
 				}
 				else{
-					catchString = s.Replace ("</integer>", string.Empty);
-					catchString = catchString.Trim ();
-					valuesList.Add (catchString);
+					value = s.Replace ("</integer>", string.Empty);
+					value = value.Trim ();
+					valuesList.Add (value);
 				}
 			}
 		}
 		for (int i = 0; i < keysList.Count; i++) {
-			returnsDictionary.Add (keysList [i], valuesList [i]);
+			dictionary.Add (keysList [i], valuesList [i]);
 		}
-		return returnsDictionary;
+		return dictionary;
 
 	}
 
