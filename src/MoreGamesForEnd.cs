@@ -27,7 +27,7 @@ public class MoreGamesForEnd : MonoBehaviour
 	string mainServerUrl = "https://config.example/moregames.plist"; // mainUrl
 	string myRatingUrl = "https://play.google.com/store/apps/details?id=com.example.farmsimulator"; //yourUrl
 	
-	Dictionary<string,string> ratingDictionary = new Dictionary<string, string>();
+	Dictionary<string,string> moreGamesDictionary = new Dictionary<string, string>();
 
 	// Use this for initialization
 	void Awake(){
@@ -90,24 +90,24 @@ public class MoreGamesForEnd : MonoBehaviour
 		if(string.IsNullOrEmpty(www.error))
 		{
 			
-			ratingDictionary = manipulateXMLString(www.text);
+			moreGamesDictionary = manipulateXMLString(www.text);
 			// Every key must exist in the list. A missing one throws and skips the remaining
 			// writes.
-			PlayerPrefs.SetString("Game1Url",ratingDictionary["Game1Url"].ToString());
-			PlayerPrefs.SetString("Game2Url",ratingDictionary["Game2Url"].ToString());
-			PlayerPrefs.SetString("Game3Url",ratingDictionary["Game3Url"].ToString());
-			PlayerPrefs.SetString("Game4Url",ratingDictionary["Game4Url"].ToString());
-			PlayerPrefs.SetString("Game5Url",ratingDictionary["Game5Url"].ToString());
-			PlayerPrefs.SetString("Game6Url",ratingDictionary["Game6Url"].ToString());
-			PlayerPrefs.SetString("Game7Url",ratingDictionary["Game7Url"].ToString());
+			PlayerPrefs.SetString("Game1Url",moreGamesDictionary["Game1Url"]);
+			PlayerPrefs.SetString("Game2Url",moreGamesDictionary["Game2Url"]);
+			PlayerPrefs.SetString("Game3Url",moreGamesDictionary["Game3Url"]);
+			PlayerPrefs.SetString("Game4Url",moreGamesDictionary["Game4Url"]);
+			PlayerPrefs.SetString("Game5Url",moreGamesDictionary["Game5Url"]);
+			PlayerPrefs.SetString("Game6Url",moreGamesDictionary["Game6Url"]);
+			PlayerPrefs.SetString("Game7Url",moreGamesDictionary["Game7Url"]);
 	
-			PlayerPrefs.SetString("Image1Url",ratingDictionary["Image1Url"].ToString());
-			PlayerPrefs.SetString("Image2Url",ratingDictionary["Image2Url"].ToString());
-			PlayerPrefs.SetString("Image3Url",ratingDictionary["Image3Url"].ToString());
-			PlayerPrefs.SetString("Image4Url",ratingDictionary["Image4Url"].ToString());
-			PlayerPrefs.SetString("Image5Url",ratingDictionary["Image5Url"].ToString());
-			PlayerPrefs.SetString("Image6Url",ratingDictionary["Image6Url"].ToString());
-			PlayerPrefs.SetString("Image7Url",ratingDictionary["Image7Url"].ToString());
+			PlayerPrefs.SetString("Image1Url",moreGamesDictionary["Image1Url"]);
+			PlayerPrefs.SetString("Image2Url",moreGamesDictionary["Image2Url"]);
+			PlayerPrefs.SetString("Image3Url",moreGamesDictionary["Image3Url"]);
+			PlayerPrefs.SetString("Image4Url",moreGamesDictionary["Image4Url"]);
+			PlayerPrefs.SetString("Image5Url",moreGamesDictionary["Image5Url"]);
+			PlayerPrefs.SetString("Image6Url",moreGamesDictionary["Image6Url"]);
+			PlayerPrefs.SetString("Image7Url",moreGamesDictionary["Image7Url"]);
 		}
 	}
 	//=========Manipulationg the xml string to make it to dictionary================

@@ -22,7 +22,7 @@ public class Rating : MonoBehaviour {
 		if (String.IsNullOrEmpty(www.error))
 		{	
 			ratingDictionary =  manipulateXMLString(www.text);
-			PlayerPrefs.SetString("CanRate",ratingDictionary["CanRate"].ToString());
+			PlayerPrefs.SetString("CanRate",ratingDictionary["CanRate"]);
 		}
 	}
 
